@@ -53,7 +53,7 @@ namespace AlneDex.BatchInput.Console
 
             if (operation == STORE_FILE)
             {
-                string selectedDataFile = SelectParameters("CompanyCode", _dataFiles);
+                string selectedDataFile = SelectParameters("Data file", _dataFiles);
                 StoreFile(selectedCompanyCode, selectedUserCode, selectedDataFile);
             }
             else
