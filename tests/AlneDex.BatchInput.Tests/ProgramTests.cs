@@ -44,6 +44,15 @@ namespace AlneDex.BatchInput.Tests
 
             Run("2", "1", Guid.NewGuid().ToString("N"), "0", "2", Path.Combine(_marketplaceFolderPath, "BuyerDossierExport.batchInput"));
             Assert.Empty(File.ReadAllLines(exportFilePath));
+
+            string definitionPath = Path.GetTempFileName();
+            string dataFilePath = Path.GetTempFileName();
+            File.WriteAllLines(definitionPath, new[] { "Type=Import", "ObjectType=BuyerDossier", "File=" + dataFilePath, "Fields=DossierCode;BuyerName;OperationCode;Amount" });
+            File.WriteAllLines(dataFilePath, new[] { "BD-0004;Ana;OP-2026-030;10.00", "", "BD-0005;Rui" });
+            companyCode = Guid.NewGuid().ToString("N");
+            Run("1", "1", companyCode, "0", "1", definitionPath);
+            Run("2", "1", companyCode, "0", "2", Path.Combine(_marketplaceFolderPath, "BuyerDossierExport.batchInput"));
+            Assert.Equal(new[] { "OP-2026-030;BD-0004;10.00", ";BD-0005;" }, File.ReadAllLines(exportFilePath));
         }
 
         [Fact]

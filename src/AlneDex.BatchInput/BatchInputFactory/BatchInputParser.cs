@@ -28,10 +28,12 @@ namespace AlneDex.BatchInputFactory
             {
                 foreach (string record in File.ReadAllLines(dataFilePath))
                 {
+                    if (string.IsNullOrWhiteSpace(record))
+                        continue;
                     string[] values = record.Split(';');
                     var businessObject = new Dictionary<string, object>(operationProperties);
                     for (int i = 0; i < fields.Length; i++)
-                        businessObject[fields[i]] = values[i];
+                        businessObject[fields[i]] = i < values.Length ? values[i] : "";
                     businessTransaction.Insert(definition["ObjectType"], businessObject);
                 }
             }
