@@ -142,7 +142,7 @@ namespace AlneDex.BatchInput.Console
 
                 string input = System.Console.ReadLine();
 
-                if(int.TryParse(input, out int result) && result >= 0 && result <=2 )
+                if(int.TryParse(input, out int result) && result >= 0 && result <= EXECUTE_EXPORT_FILE)
                     return result;
             }
         }
