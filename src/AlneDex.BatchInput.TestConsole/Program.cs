@@ -150,7 +150,7 @@ namespace AlneDex.BatchInput.Console
 
         private static string copyFileToArchive(string filePath, string userCode, string companyCode)
         {
-            ClientArchive oClientArchive = new AlneDex.Archive.Client.ClientArchive();
+            ClientArchive oClientArchive = new ClientArchive();
             byte[] byteArray = null;
             var fileInfo = new FileInfo(filePath);
             FileStream oFileStreamInput;
